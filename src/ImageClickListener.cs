@@ -35,7 +35,7 @@ public class ImageClickListener : MonoBehaviour
 
     string path;
 
-    string purchaseStr = "com.belmeto.coloring.adult.collection";
+    public const string purchaseStr = "com.belmeto.coloring.adult.collection";
 
     private Color[] meshColors;
 

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ColorsModifier : MonoBehaviour
+{
+    public Color[] meshColors;
+}

@@ -1,0 +1,7 @@
+public class InstrumentsList
+{
+    public enum Instrument
+    {
+        FloodFill
+    }
+}

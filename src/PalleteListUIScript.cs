@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PalleteListUIScript : MonoBehaviour
+{
+    public void DisactivatePalleteList()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,6 @@
+public enum UnlockType
+{
+    Texture,
+    Palette,
+    Image
+}
