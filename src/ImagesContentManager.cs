@@ -110,7 +110,8 @@ public class ImagesContentManager : MonoBehaviour
     {
         for (int i = 0; i < ContentStorage.childCount; i++)
         {
-            if(ContentStorage.GetChild(i).GetComponent<ImageClickListener>().imageID == imageID)
+            // The ad tile among them has no ImageClickListener.
+            if(ContentStorage.GetChild(i).GetComponent<ImageClickListener>() != null && ContentStorage.GetChild(i).GetComponent<ImageClickListener>().imageID == imageID)
             {
                 ContentStorage.GetChild(i).GetComponent<ImageClickListener>().UnlockImage();
             }
