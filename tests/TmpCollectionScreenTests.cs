@@ -1,0 +1,26 @@
+using SVGImporter;
+using UnityEngine.UI;
+using Xunit;
+
+public class TmpCollectionScreenTests : ScreenTest
+{
+    [Fact]
+    public void PicturesFillTheFirstSlotsAndCurrentImageIsKept()
+    {
+        Open("tmpCollection", "CURRENT_COLLECTION_NAME", "Sketches");
+        Assert.Equal("Sketches", Get<Text>("TmpCollection/CollectionName").text);
+        Assert.Equal("a b", Get<SVGRenderer>("Slot0/0/0").vectorGraphics.name + " " + Get<SVGRenderer>("Slot1/0/0").vectorGraphics.name);
+        Assert.False(Shown("Slot2") || Shown("Slot3"));
+        Tap("TmpCollection SetCurrentImage 3");
+        Assert.Equal(3, tmpCM.Instance.currentImage);
+    }
+
+    [Fact]
+    public void ImageDataKeepsItsOwnCopy()
+    {
+        byte[] bytes = { 1, 2, 3 };
+        var image = new tmpCM.ImageData(bytes);
+        bytes[0] = 9;
+        Assert.Equal(new byte[] { 1, 2, 3 }, image.ImageBytes);
+    }
+}
