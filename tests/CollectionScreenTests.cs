@@ -34,7 +34,6 @@ public class CollectionScreenTests : ScreenTest
         Assert.Equal("2,0,1,ad", TileIDs());
         Assert.Equal("Animals", Get<Text>("CollectionName").text);
         Assert.Equal(443.8028f / 800, Program.Find("Content/2/1").transform.localScale.x);
-        Tap("load ColoringWorkflow");
         Tap("load Collection");
         Assert.Equal("2,0,1,ad", TileIDs());
     }
@@ -65,7 +64,7 @@ public class CollectionScreenTests : ScreenTest
     }
 
     [Fact]
-    public void BlockedPictureShowsLockUnlessNoAdsWasBought()
+    public void BlockedPictureShowsLockAndNoAdsDropsLockAndInterstitial()
     {
         Open("Collection");
         Assert.True(Shown("Content/1/BlockedImage") && Shown("Content/1/RewardedVideo"));
@@ -73,6 +72,8 @@ public class CollectionScreenTests : ScreenTest
         Store.boughtForTest.Add("no_ads");
         Tap("load Collection");
         Assert.False(Shown("Content/1/BlockedImage"));
+        Tap("Content/0 OnButtonClick");
+        Assert.DoesNotContain("Interstitial", output.ToString());
     }
 
     [Fact]

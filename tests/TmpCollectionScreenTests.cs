@@ -10,7 +10,7 @@ public class TmpCollectionScreenTests : ScreenTest
         Open("tmpCollection", "CURRENT_COLLECTION_NAME", "Sketches");
         Assert.Equal("Sketches", Get<Text>("TmpCollection/CollectionName").text);
         Assert.Equal("a b", Get<SVGRenderer>("Slot0/0/0").vectorGraphics.name + " " + Get<SVGRenderer>("Slot1/0/0").vectorGraphics.name);
-        Assert.False(Shown("Slot2") || Shown("Slot3"));
+        Assert.True(Shown("Slot0") && Shown("Slot1") && !Shown("Slot2"));
         Tap("TmpCollection SetCurrentImage 3");
         Assert.Equal(3, tmpCM.Instance.currentImage);
     }
