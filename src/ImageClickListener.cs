@@ -138,13 +138,14 @@ public class ImageClickListener : MonoBehaviour
     }
 
     /// <summary>
-    /// Called after a rewarded video; redraws the picture and hides the video badge.
+    /// Called after a rewarded video; redraws the picture and hides the lock and the video badge.
     /// </summary>
     public void UnlockImage()
     {
         IsLockedImage = false;
         DrawImage();
         RewardedVideo.SetActive(false);
+        BlockedImage.SetActive(false);
     }
 
     private void DrawImage()

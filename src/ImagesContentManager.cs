@@ -62,7 +62,7 @@ public class ImagesContentManager : MonoBehaviour
         }
         else
         {
-            assetBundle = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, currentCollection + "/default"));
+            assetBundle = AssetBundle.LoadFromFile(Path.Combine(Application.streamingAssetsPath, collection + "/default"));
             if(assetBundle == null)
             {
                 assetBundle = AssetBundle.LoadFromFile(Path.Combine(Application.persistentDataPath, "collections/" + collection + "/default"));
@@ -71,7 +71,7 @@ public class ImagesContentManager : MonoBehaviour
             }
         }
         SVGAsset[] assets = assetBundle.LoadAllAssets<SVGAsset>();
-        var currentCollection1 = System.Array.Find(GameController.Instance.cbs.collectionsArray, c1 => c1.collectionID == currentCollection);
+        var currentCollection1 = System.Array.Find(GameController.Instance.cbs.collectionsArray, c1 => c1.collectionID == collection);
         var book = currentCollection1.booksArray[0];
         int[] imagesOrder = book.imagesOrder;
         for (int i = 0; i < assets.Length; i++)

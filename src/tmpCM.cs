@@ -45,9 +45,7 @@ public class tmpCM : MonoBehaviour
 
     public void SetNewImages(int collection)
     { 
-        // This path uses the currentCollection value stored before the call, not the argument,
-        // which is only stored at the end.
-        SVGImporter.SVGAsset[] assets = Resources.LoadAll<SVGImporter.SVGAsset>("Vector/" + currentCollection);
+        SVGImporter.SVGAsset[] assets = Resources.LoadAll<SVGImporter.SVGAsset>("Vector/" + collection);
 
         for (int i = 0; i < assets.Length; i++)
         {

@@ -43,7 +43,8 @@ public class CollectionScreenTests : ScreenTest
     {
         Bundle("collections/1/default");
         Open("Collection", "CURRENT_COLLECTION", "1");
-        Assert.Equal("0,1", TileIDs());
+        Tap("Images SetNewImages 0");
+        Assert.Equal("0,1,2,0,ad,1", TileIDs());
         GameController.Instance.currentCollectionAsset = AssetBundle.LoadFromFile(Bundle("held"));
         Directory.Delete(Path.Combine(data, "collections"), true);
         Tap("load Collection");

@@ -7,7 +7,8 @@ public class TmpCollectionScreenTests : ScreenTest
     [Fact]
     public void PicturesFillTheFirstSlotsAndCurrentImageIsKept()
     {
-        Open("tmpCollection", "CURRENT_COLLECTION_NAME", "Sketches");
+        Open("tmpCollection", "CURRENT_COLLECTION_NAME", "Sketches", "CURRENT_COLLECTION", "1");
+        Tap("TmpCollection SetNewImages 0");
         Assert.Equal("Sketches", Get<Text>("TmpCollection/CollectionName").text);
         Assert.Equal("a b", Get<SVGRenderer>("Slot0/0/0").vectorGraphics.name + " " + Get<SVGRenderer>("Slot1/0/0").vectorGraphics.name);
         Assert.True(Shown("Slot0") && Shown("Slot1") && !Shown("Slot2"));
