@@ -47,8 +47,8 @@ public class ImagesContentManager : MonoBehaviour
         _instance = this;
         currentCollection = PlayerPrefs.GetInt("CURRENT_COLLECTION", 0);
         CollectionName.text = PlayerPrefs.GetString("CURRENT_COLLECTION_NAME");
-        var currentCollection1 = System.Array.Find(GameController.Instance.cbs.collectionsArray, c1 => c1.collectionID == currentCollection);
-        blockedImages = currentCollection1.booksArray[0].blockedImages;
+        var collectionData = System.Array.Find(GameController.Instance.cbs.collectionsArray, c1 => c1.collectionID == currentCollection);
+        blockedImages = collectionData.booksArray[0].blockedImages;
         SetNewImages(currentCollection);
     }
 
@@ -71,8 +71,8 @@ public class ImagesContentManager : MonoBehaviour
             }
         }
         SVGAsset[] assets = assetBundle.LoadAllAssets<SVGAsset>();
-        var currentCollection1 = System.Array.Find(GameController.Instance.cbs.collectionsArray, c1 => c1.collectionID == collection);
-        var book = currentCollection1.booksArray[0];
+        var collectionData = System.Array.Find(GameController.Instance.cbs.collectionsArray, c1 => c1.collectionID == collection);
+        var book = collectionData.booksArray[0];
         int[] imagesOrder = book.imagesOrder;
         for (int i = 0; i < assets.Length; i++)
         {
@@ -83,16 +83,16 @@ public class ImagesContentManager : MonoBehaviour
             newImage.transform.GetChild(1).GetComponent<SVGRenderer>().vectorGraphics = assets[imagesOrder[i]];
             // Scale is width-based, so every picture renders 443.8028 units wide whatever its
             // height.
-            newImage.transform.GetChild(1).transform.localScale = new Vector2(443.8028f / assets[imagesOrder[i]].canvasRectangle.width, 443.8028f / assets[imagesOrder[i]].canvasRectangle.width);
+            newImage.transform.GetChild(1).localScale = new Vector2(443.8028f / assets[imagesOrder[i]].canvasRectangle.width, 443.8028f / assets[imagesOrder[i]].canvasRectangle.width);
         }
 
         this.currentCollection = collection;
         // For an odd picture count in a non-premium collection, an ad tile fills the gap in the
         // grid; it sits at index 4 or 5 by collection parity.
-        if (assets.Length % 2 != 0 && currentCollection1.collectionType != 1)
+        if (assets.Length % 2 != 0 && collectionData.collectionType != 1)
         {
-            AdsImage imagesCont = Instantiate(adsPrefab, ContentStorage, false);
-            imagesCont.transform.SetSiblingIndex(this.currentCollection % 2 == 0 ? 4 : 5);
+            AdsImage adsImage = Instantiate(adsPrefab, ContentStorage, false);
+            adsImage.transform.SetSiblingIndex(this.currentCollection % 2 == 0 ? 4 : 5);
         }
     }
 
