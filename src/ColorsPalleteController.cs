@@ -66,7 +66,7 @@ public class ColorsPalleteController : MonoBehaviour
         }
         palleteCells = new Toggle[PalletePanel.childCount];
         for (int i = 0; i < palleteCells.Length; i++)
-            palleteCells[i] = (PalletePanel.GetChild(i)).GetComponent<Toggle>();
+            palleteCells[i] = PalletePanel.GetChild(i).GetComponent<Toggle>();
         // Instance is set only after the cells are collected.
         _instance = this;
         palletesCount = PalletesScrollContent.childCount;
@@ -182,7 +182,7 @@ public class ColorsPalleteController : MonoBehaviour
             PalletesScrollContent.GetChild(i).GetChild(0).GetComponent<Text>().text = LocalizationService.Instance.GetTextByKey(allPalletes.palList[i].palleteName);
             for(int j = 0; j < PalletesScrollContent.GetChild(i).GetChild(1).childCount; j++)
             {
-                PalletesScrollContent.GetChild(i).GetChild(1).GetChild(j).GetComponent<Image>().color = (Color)allPalletes.palList[i].palleteColors[j];
+                PalletesScrollContent.GetChild(i).GetChild(1).GetChild(j).GetComponent<Image>().color = allPalletes.palList[i].palleteColors[j];
             }
         }
     }
@@ -205,10 +205,10 @@ public class ColorsPalleteController : MonoBehaviour
 	{
 		for(int i = 15; i <= 18; i ++)
 		{
-			if (PlayerPrefs.HasKey("PalleteButton" + i.ToString()))
+			if (PlayerPrefs.HasKey("PalleteButton" + i))
 			{
-				PlayerPrefs.DeleteKey("PalleteButton" + i.ToString());
-				PlayerPrefs.SetInt("PalleteButton_pal" + i.ToString(), 1);
+				PlayerPrefs.DeleteKey("PalleteButton" + i);
+				PlayerPrefs.SetInt("PalleteButton_pal" + i, 1);
 			}
 		}
 	}

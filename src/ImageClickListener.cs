@@ -159,7 +159,7 @@ public class ImageClickListener : MonoBehaviour
             using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
             {
                 // Leading Int32 is read only to skip past it; the loop counts layers instead.
-                int length = reader.ReadInt32();
+                reader.ReadInt32();
                 for (int i = 0; i < meshColors.Length; i++)
                 {
                     byte r = reader.ReadByte();
